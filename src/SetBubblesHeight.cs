@@ -1,0 +1,18 @@
+using UnityEngine;
+
+public class SetBubblesHeight : MonoBehaviour
+{
+    public float NewJumpHeight;
+    public GameObject[] bubbles;
+    /// <summary>
+    /// When this object is destroyed, each listed bubble gets the new apex height. Every entry
+    /// needs a BubblesMovement.
+    /// </summary>
+    void OnDestroy()
+    {
+        foreach(GameObject j in bubbles)
+        {
+            j.GetComponent<BubblesMovement>().JumpHeight = NewJumpHeight;
+        }
+    }
+}
