@@ -1,0 +1,91 @@
+using System;
+using System.IO;
+using System.Reflection;
+using UnityEngine;
+using UnityEngine.UI;
+
+/// <summary>
+/// Starts the game afresh, as a first run on a new device, and plays it through the example's commands.
+/// </summary>
+public static class Play
+{
+    static StringWriter output;
+
+    /// <summary>
+    /// A new world and a new process's statics, then the example's start; the menu is up after 1 s.
+    /// </summary>
+    public static void Start()
+    {
+        Engine.Reset();
+        foreach (Type t in typeof(Main).Assembly.GetTypes())
+        {
+            foreach (FieldInfo f in t.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic))
+                if (!f.IsLiteral && !f.IsInitOnly)
+                    f.SetValue(null, f.FieldType.IsValueType ? Activator.CreateInstance(f.FieldType) : null);
+            if (t.TypeInitializer != null)
+                t.TypeInitializer.Invoke(null, null);
+        }
+        output = new StringWriter();
+        Console.SetOut(output);
+        Program.Start();
+        Do("wait 1.1");
+    }
+
+    /// <summary>
+    /// Runs example commands, one a line.
+    /// </summary>
+    public static void Do(params string[] commands)
+    {
+        foreach (string c in commands)
+            Program.Run(c);
+    }
+
+    /// <summary>
+    /// What the game printed since the last call.
+    /// </summary>
+    public static string Output()
+    {
+        string s = output.ToString();
+        output.GetStringBuilder().Clear();
+        return s;
+    }
+
+    public static GameObject Find(string name)
+    {
+        return GameObject.Find(name);
+    }
+
+    public static string Text(string name)
+    {
+        return Find(name).GetComponent<Text>().text;
+    }
+
+    public static T One<T>() where T : UnityEngine.Object
+    {
+        return (T)UnityEngine.Object.FindObjectOfType(typeof(T));
+    }
+
+    public static T[] All<T>() where T : UnityEngine.Object
+    {
+        return (T[])UnityEngine.Object.FindObjectsOfType(typeof(T));
+    }
+
+    public static string Scene
+    {
+        get { return UnityEngine.SceneManagement.SceneManager.GetActiveScene().name; }
+    }
+
+    /// <summary>
+    /// Runs frames until the condition holds, at most the given seconds; true when it held.
+    /// </summary>
+    public static bool Until(Func<bool> condition, float seconds)
+    {
+        for (int i = 0; i < seconds / Engine.FrameTime; i++)
+        {
+            if (condition())
+                return true;
+            Engine.Frame();
+        }
+        return condition();
+    }
+}
