@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
 using System.Reflection;
 using UnityEngine;
@@ -10,21 +11,25 @@ using UnityEngine.UI;
 public static class Play
 {
     static StringWriter output;
+    static Dictionary<FieldInfo, object> initial;
 
     /// <summary>
     /// A new world and a new process's statics, then the example's start; the menu is up after 1 s.
     /// </summary>
-    public static void Start()
+    public static void Start(Action setup = null)
     {
         Engine.Reset();
-        foreach (Type t in typeof(Main).Assembly.GetTypes())
+        setup?.Invoke();
+        if (initial == null)
         {
-            foreach (FieldInfo f in t.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic))
-                if (!f.IsLiteral && !f.IsInitOnly)
-                    f.SetValue(null, f.FieldType.IsValueType ? Activator.CreateInstance(f.FieldType) : null);
-            if (t.TypeInitializer != null)
-                t.TypeInitializer.Invoke(null, null);
+            initial = new Dictionary<FieldInfo, object>();
+            foreach (Type t in typeof(Main).Assembly.GetTypes())
+                foreach (FieldInfo f in t.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic))
+                    if (!f.IsLiteral && !f.IsInitOnly)
+                        initial[f] = f.GetValue(null);
         }
+        foreach (var pair in initial)
+            pair.Key.SetValue(null, pair.Value);
         output = new StringWriter();
         Console.SetOut(output);
         Program.Start();
