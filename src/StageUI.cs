@@ -235,9 +235,9 @@ public class StageUI : MonoBehaviour
                 else
                 {
                     StopCoroutine("AllInOneShotTotalLevelTime");
-                    // A run that has finished stores 27, which is 26+1, so a completed run ranks
-                    // above any partial record of 25 or lower.
-                    GameManger.Instance.SetAllInOne(AllInOneShotCurrentStage+1, TimeOfLevel);
+                    // A run that has finished stores 26, so a completed run ranks above any partial
+                    // record of 25 or lower.
+                    GameManger.Instance.SetAllInOne(AllInOneShotCurrentStage, TimeOfLevel);
                     NextButton.SetActive(false);
                     StartCoroutine("OnGameComplete");
                 }
@@ -385,7 +385,7 @@ public class StageUI : MonoBehaviour
         NotRewardedImage.SetActive(false);
         for (int i = 3; i >=1; i--)
         {
-        AdResponseText.GetComponent<Text>().text="Back To Game In"+i.ToString()+" s";
+        AdResponseText.GetComponent<Text>().text="Back To Game In "+i.ToString()+" s";
         yield return new WaitForSeconds(1f);
         }
 

@@ -4,6 +4,7 @@ using System.IO;
 using System.Reflection;
 using UnityEngine;
 using UnityEngine.UI;
+using Xunit;
 
 /// <summary>
 /// Starts the game afresh, as a first run on a new device, and plays it through the example's commands.
@@ -92,5 +93,45 @@ public static class Play
             Engine.Frame();
         }
         return condition();
+    }
+
+    /// <summary>
+    /// Starts the game and plays stage n as its menu button does.
+    /// </summary>
+    public static void Stage(int n)
+    {
+        Start();
+        One<Main>().LoadStage(n);
+        Do("wait 0.04");
+    }
+
+    public static Transform Player
+    {
+        get { return Find("Player").transform; }
+    }
+
+    /// <summary>
+    /// Runs under the target and fires until it is gone; true when it went.
+    /// </summary>
+    public static bool Shoot(GameObject target, float seconds = 10)
+    {
+        for (float t = 0; t < seconds && target != null; t += 0.32f)
+        {
+            Player.position = new Vector3(target.transform.position.x, Player.position.y, 0);
+            Do("press Fire");
+            Until(() => target == null, 0.32f);
+        }
+        return target == null;
+    }
+
+    /// <summary>
+    /// Pops bubbles until none is left, with bubbles passing through the player meanwhile.
+    /// </summary>
+    public static void PopAll()
+    {
+        Physics2D.IgnoreLayerCollision(Scenes.BubblesLayer, Scenes.PlayerLayer, true);
+        while (All<BubblesMovement>().Length > 0)
+            Assert.True(Shoot(All<BubblesMovement>()[0].gameObject));
+        Physics2D.IgnoreLayerCollision(Scenes.BubblesLayer, Scenes.PlayerLayer, false);
     }
 }

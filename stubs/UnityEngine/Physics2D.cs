@@ -9,10 +9,24 @@ namespace UnityEngine
     public class Rigidbody2D : Component
     {
         Vector2 v;
+        RigidbodyType2D type;
         internal bool sleeping;
 
-        public RigidbodyType2D bodyType = RigidbodyType2D.Dynamic;
         public float gravityScale = 1;
+
+        /// <summary>
+        /// A body made kinematic loses its velocity.
+        /// </summary>
+        public RigidbodyType2D bodyType
+        {
+            get { return type; }
+            set
+            {
+                if (value == RigidbodyType2D.Kinematic && type != value)
+                    v = new Vector2(0, 0);
+                type = value;
+            }
+        }
 
         public Vector2 velocity
         {

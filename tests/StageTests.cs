@@ -1,0 +1,90 @@
+using System;
+using UnityEngine;
+using UnityEngine.UI;
+using UnityStandardAssets.CrossPlatformInput;
+using Xunit;
+
+public class StageTests
+{
+    static void RemoveBubbles()
+    {
+        foreach (BubblesMovement b in Play.All<BubblesMovement>())
+            UnityEngine.Object.DestroyImmediate(b.gameObject);
+    }
+
+    [Fact]
+    public void PlayAStageWithItsTimeAndTutorialOnce()
+    {
+        Play.Stage(1);
+        Assert.Equal("Stage", Play.Scene);
+        Assert.Equal("Level : 1", Play.Text("CurrentStage"));
+        Assert.Equal(": 20", Play.Text("LevelTimer"));
+        Assert.Single(Play.All<BubblesMovement>());
+        Assert.NotNull(Play.Find("FireText"));
+        Assert.Equal(new Color32(128, 128, 128, 128), Play.Find("Left").GetComponent<Image>().color);
+        Play.Do("wait 5");
+        Assert.Null(Play.Find("FireText"));
+        Assert.Equal(new Color32(0, 0, 0, 0), Play.Find("Right").GetComponent<Image>().color);
+        Assert.Equal(": 15", Play.Text("LevelTimer"));
+
+        Play.Do("press Pause", "press Restart", "wait 0.1");
+        Assert.Null(Play.Find("FireText"));
+        RemoveBubbles();
+        Play.Do("wait 19.9");
+        Assert.Null(Play.Find("GameOverPanel"));
+        Play.Do("wait 0.2");
+        Assert.NotNull(Play.Find("GameOverPanel"));
+        Assert.Equal(0, Time.timeScale);
+    }
+
+    [Fact]
+    public void MoveLeftAndRightUpToTheWalls()
+    {
+        Play.Stage(1);
+        RemoveBubbles();
+        Play.Do("hold Left", "wait 0.5");
+        Assert.InRange(Play.Player.position.x, -5.1f, -4.7f);
+        Assert.True(Play.Find("Player").GetComponent<SpriteRenderer>().flipX);
+        Assert.True(Play.Find("Player").GetComponent<Animator>().GetBool("IsRunning"));
+        Play.Do("release Left", "wait 0.5");
+        Assert.InRange(Play.Player.position.x, -5.1f, -4.7f);
+        Assert.False(Play.Find("Player").GetComponent<Animator>().GetBool("IsRunning"));
+        Play.Do("hold Right", "wait 2");
+        Assert.False(Play.Find("Player").GetComponent<SpriteRenderer>().flipX);
+        Assert.InRange(Play.Player.position.x, 9.0f, 9.11f);
+        Assert.InRange(Play.Player.position.y, -4.09f, -4.07f);
+
+        Play.Do("release Right");
+        Play.Find("Player").GetComponent<Player>().enabled = false;
+        Play.Find("Player").AddComponent<PlayerController>();
+        CrossPlatformInputManager.SetAxis("Horizontal", -0.5f);
+        Play.Do("wait 1");
+        Assert.InRange(Play.Player.position.x, 3.9f, 4.3f);
+        Assert.True(Play.Player.localScale.x < 0);
+        Assert.Equal(0.5f, Play.Find("Player").GetComponent<Animator>().GetFloat("Speed"));
+        CrossPlatformInputManager.SetAxis("Horizontal", 1);
+        Play.Do("wait 0.1");
+        Assert.True(Play.Player.localScale.x > 0);
+    }
+
+    [Fact]
+    public void FireOneArrowOrTheChosenSpreadAtTheFireRate()
+    {
+        Play.Stage(1);
+        Play.Do("press Fire", "press Fire");
+        FireController arrow = Assert.Single(Play.All<FireController>());
+        Assert.Equal(0f, arrow.GetComponent<Rigidbody2D>().velocity.x, 3);
+        Assert.Equal(15f, arrow.GetComponent<Rigidbody2D>().velocity.y, 3);
+        Assert.Equal(Play.Player.position.x, arrow.transform.position.x);
+        Play.Do("wait 0.32", "press Fire");
+        Assert.Equal(2, Play.All<FireController>().Length);
+
+        PlayerPrefs.SetString("CurrentArrow", "TripleArrow");
+        Play.Do("press Pause", "press Restart", "wait 0.04", "press Fire");
+        FireController[] arrows = Play.All<FireController>();
+        Assert.Equal(3, arrows.Length);
+        int[] sides = Array.ConvertAll(arrows, a => Math.Sign(Math.Round(a.GetComponent<Rigidbody2D>().velocity.x, 3)));
+        Array.Sort(sides);
+        Assert.Equal(new[] { -1, 0, 1 }, sides);
+    }
+}
