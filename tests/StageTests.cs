@@ -88,3 +88,72 @@ public class StageTests
         Assert.Equal(new[] { -1, 0, 1 }, sides);
     }
 }
+
+public class StageTests2
+{
+    static int Count(string tag)
+    {
+        return GameObject.FindGameObjectsWithTag(tag).Length;
+    }
+
+    [Fact]
+    public void PopSplitsEachSizeIntoTheNextTwo()
+    {
+        Play.Stage(1);
+        Physics2D.IgnoreLayerCollision(Scenes.BubblesLayer, Scenes.PlayerLayer, true);
+        string[] sizes = { "BigBubble", "MediumBubble", "SmallBubble", "SmallMediumBubble", "SmallestBubble" };
+        for (int i = 0; i < 4; i++)
+        {
+            int before = Count(sizes[i + 1]);
+            Assert.True(Play.Shoot(GameObject.FindGameObjectWithTag(sizes[i])));
+            Assert.Equal(before + 2, Count(sizes[i + 1]));
+            Assert.NotEmpty(Play.All<DestroyHimself>());
+            Play.Do("wait 0.04");
+            GameObject[] pair = GameObject.FindGameObjectsWithTag(sizes[i + 1]);
+            float left = pair[before].GetComponent<Rigidbody2D>().velocity.x, right = pair[before + 1].GetComponent<Rigidbody2D>().velocity.x;
+            Assert.True(left * right < 0);
+        }
+        int smallest = Count("SmallestBubble");
+        Assert.True(Play.Shoot(GameObject.FindGameObjectWithTag("SmallestBubble")));
+        Assert.Equal(smallest - 1, Count("SmallestBubble"));
+        Play.Do("wait 0.25");
+        Assert.Empty(Play.All<DestroyHimself>());
+
+        Play.Player.position = new Vector3(9, -4.08f, 0);
+        Play.Do("wait 0.32", "press Fire", "wait 1");
+        Assert.Empty(Play.All<FireController>());
+    }
+
+    [Fact]
+    public void BubblesAndBonusesBounce()
+    {
+        Play.Stage(1);
+        Physics2D.IgnoreLayerCollision(Scenes.BubblesLayer, Scenes.PlayerLayer, true);
+        Transform bubble = Play.One<BubblesMovement>().transform;
+        Rigidbody2D body = bubble.GetComponent<Rigidbody2D>();
+        Assert.True(Play.Until(() => body.velocity.x < 0, 10));
+        Assert.InRange(bubble.position.x, 8.4f, 8.6f);
+        Assert.True(Play.Until(() => bubble.position.y < -4 && body.velocity.y > 0, 5));
+        float top = -10;
+        for (int i = 0; i < 150; i++, Engine.Frame())
+            top = Math.Max(top, bubble.position.y);
+        Assert.InRange(top, 4.3f, 4.7f);
+
+        bubble.GetComponent<BubblesMovement>().JumpHeight = 12;
+        Assert.True(Play.Until(() => bubble.position.y < -4 && body.velocity.y > 0, 5));
+        Assert.True(Play.Until(() => body.velocity.y < 0, 5));
+        Assert.InRange(bubble.position.y, 4.8f, 5.01f);
+
+        bubble.position = new Vector3(13.5f, 0, 0);
+        Play.Do("wait 0.04");
+        Assert.Empty(Play.All<BubblesMovement>());
+
+        Play.Stage(2);
+        GameObject timeBonus = Play.One<DropAnyBonusFromBreakableTile>().BonusToDrop;
+        GameObject first = UnityEngine.Object.Instantiate(timeBonus, new Vector3(-5, 2, 0), Quaternion.identity);
+        GameObject second = UnityEngine.Object.Instantiate(timeBonus, new Vector3(-5, 2, 0), Quaternion.identity);
+        Play.Do("wait 0.1");
+        Assert.True(first.GetComponent<Rigidbody2D>().velocity.x * second.GetComponent<Rigidbody2D>().velocity.x < 0);
+        Assert.True(Play.Until(() => first.GetComponent<Rigidbody2D>().velocity.y > 0, 3));
+    }
+}
