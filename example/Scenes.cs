@@ -30,7 +30,10 @@ public static class Scenes
     {
         var g = new GameObject(name);
         if (parent != null)
+        {
             g.transform.SetParent(parent.transform);
+            g.transform.localPosition = new Vector3(0, 0, 0);
+        }
         g.SetActive(active);
         return g;
     }

@@ -125,12 +125,12 @@ public static class Play
     }
 
     /// <summary>
-    /// Pops bubbles until none is left, with bubbles passing through the player meanwhile.
+    /// Pops bubbles until none is left, or the level is no longer the one named, with bubbles passing through the player meanwhile.
     /// </summary>
-    public static void PopAll()
+    public static void PopAll(string level = null)
     {
         Physics2D.IgnoreLayerCollision(Scenes.BubblesLayer, Scenes.PlayerLayer, true);
-        while (All<BubblesMovement>().Length > 0)
+        while (All<BubblesMovement>().Length > 0 && (level == null || Text("CurrentStage") == level))
             Assert.True(Shoot(All<BubblesMovement>()[0].gameObject));
         Physics2D.IgnoreLayerCollision(Scenes.BubblesLayer, Scenes.PlayerLayer, false);
     }

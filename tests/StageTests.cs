@@ -157,3 +157,135 @@ public class StageTests2
         Assert.True(Play.Until(() => first.GetComponent<Rigidbody2D>().velocity.y > 0, 3));
     }
 }
+
+public class StageRunTests
+{
+    [Fact]
+    public void ClearingAStageCompletesItAndUnlocksTheNext()
+    {
+        Play.Stage(1);
+        Play.PopAll();
+        Play.Do("wait 0.9");
+        Assert.Null(Play.Find("GameCompletePanel"));
+        Play.Do("wait 0.2");
+        Assert.NotNull(Play.Find("GameCompletePanel"));
+        Assert.Null(Play.Find("PlayPanel"));
+        Assert.Equal(0, Time.timeScale);
+        Play.Do("press Next", "wait 0.04");
+        Assert.Equal("Level : 2", Play.Text("CurrentStage"));
+        Play.Do("press Pause", "press Home", "wait 1.1", "tap", "press Stages");
+        Assert.True(Play.Find("Stage2").GetComponent<Button>().enabled);
+        Assert.Equal("Best 1/25", Play.Text("StagesBest"));
+
+        Play.One<Main>().LoadStage(25);
+        Play.Do("wait 0.04");
+        ClearLevel();
+        Play.Do("wait 1.1");
+        Assert.NotNull(Play.Find("GameCompletePanel"));
+        Assert.Null(Play.Find("Next"));
+    }
+
+    /// <summary>
+    /// Clears the current level as popping its bubbles would, the player kept aside.
+    /// </summary>
+    static void ClearLevel()
+    {
+        Play.Do("wait 1");
+        Play.Player.position = new Vector3(-8, -4.08f, 0);
+        foreach (BubblesMovement b in Play.All<BubblesMovement>())
+            UnityEngine.Object.Destroy(b.gameObject);
+        Play.One<StageUI>().BubblesLeft();
+        Play.Do("wait 0.04");
+    }
+
+    [Fact]
+    public void AllInOneRunKeepsTheBestLevelAndTime()
+    {
+        Play.Start();
+        Play.One<Main>().AllInOneShot();
+        Play.Do("wait 0.04");
+        Assert.Equal("Level : 1/25", Play.Text("CurrentStage"));
+        Play.Do("wait 2");
+        Assert.Equal(": 2", Play.Text("LevelTimer"));
+        Play.PopAll("Level : 1/25");
+        Assert.Equal("Level : 2/25", Play.Text("CurrentStage"));
+        Assert.Equal(2, GameManger.Instance.GetAllInOneInfo("S"));
+        int time = GameManger.Instance.GetAllInOneInfo("T");
+        Assert.True(time > 2);
+
+        Play.Do("press Pause", "press Restart", "wait 0.04");
+        Physics2D.IgnoreLayerCollision(Scenes.BubblesLayer, Scenes.PlayerLayer, true);
+        ClearLevel();
+        Assert.Equal("Level : 2/25", Play.Text("CurrentStage"));
+        Assert.Equal(time, GameManger.Instance.GetAllInOneInfo("T"));
+        for (int level = 2; level <= 25; level++)
+            ClearLevel();
+        Assert.Null(Play.Find("Next"));
+        Play.Do("wait 1");
+        Assert.NotNull(Play.Find("GameCompletePanel"));
+        Play.Do("press CompleteHome", "wait 1.1", "tap", "press Stages");
+        Assert.Matches(@"^Best 25/25 in \d+s$", Play.Text("AllInOneBest"));
+    }
+
+    [Fact]
+    public void GameOverAndContinueOnEvenLevels()
+    {
+        Play.Stage(1);
+        Play.Output();
+        Transform bubble = Play.One<BubblesMovement>().transform;
+        Assert.True(Play.Until(() => { Play.Player.position = new Vector3(bubble.position.x, -4.08f, 0); return Play.Find("DeathParticle(Clone)") != null; }, 10));
+        Play.Do("wait 0.4");
+        Assert.Null(Play.Find("GameOverPanel"));
+        Play.Do("wait 0.12");
+        Assert.NotNull(Play.Find("GameOverPanel"));
+        Assert.Null(Play.Find("ResumeButton"));
+        string ads = Play.Output();
+        Assert.Contains("interstitial-placeholder shown", ads);
+        Assert.Contains("at the Top shown", ads);
+
+        Play.Start();
+        Play.One<Main>().AllInOneShot();
+        Play.Do("wait 0.04");
+        Physics2D.IgnoreLayerCollision(Scenes.BubblesLayer, Scenes.PlayerLayer, true);
+        ClearLevel();
+        Physics2D.IgnoreLayerCollision(Scenes.BubblesLayer, Scenes.PlayerLayer, false);
+        bubble = Play.One<BubblesMovement>().transform;
+        Assert.True(Play.Until(() => { Play.Player.position = new Vector3(bubble.position.x, -4.08f, 0); return Play.Find("ResumeButton") != null; }, 10));
+        int time = int.Parse(Play.Text("LevelTimer").Substring(2));
+        Play.Do("press ResumeButton");
+        Assert.Contains("rewarded video shown", Play.Output());
+        Assert.Equal("Back To Game In 3 s", Play.Text("AdResponseText"));
+        Play.Do("wait 2");
+        Assert.Equal("Back To Game In 1 s", Play.Text("AdResponseText"));
+        Play.Do("wait 1");
+        Assert.Null(Play.Find("RewardedOrNotPanel"));
+        Assert.NotNull(Play.Find("PlayPanel"));
+        Assert.Equal("Level : 2/25", Play.Text("CurrentStage"));
+        Assert.Equal(": " + (time + 1), Play.Text("LevelTimer"));
+        Assert.Single(Play.All<BubblesMovement>());
+        Assert.Equal(new Vector3(0, -4.08f, 0), Play.Player.position);
+    }
+
+    [Fact]
+    public void PauseResumeRestartAndHome()
+    {
+        Play.Stage(1);
+        Play.Output();
+        Play.Do("press Pause");
+        Assert.Equal(0, Time.timeScale);
+        Assert.NotNull(Play.Find("PausePanel"));
+        Assert.Contains("interstitial-placeholder shown", Play.Output());
+        Play.Do("press Resume");
+        Assert.Equal(1, Time.timeScale);
+        Assert.Null(Play.Find("PausePanel"));
+        StageUI ui = Play.One<StageUI>();
+        Play.Do("press Pause", "press Restart", "wait 0.04");
+        Assert.Equal("Stage", Play.Scene);
+        Assert.True(ui == null);
+        Assert.Equal(": 20", Play.Text("LevelTimer"));
+        Play.Do("press Pause", "press Home", "wait 0.04");
+        Assert.Equal("Loading", Play.Scene);
+        Play.Do("wait 1");
+        Assert.Equal("Main", Play.Scene);
+    }
+}
