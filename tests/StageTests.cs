@@ -289,3 +289,125 @@ public class StageRunTests
         Assert.Equal("Main", Play.Scene);
     }
 }
+
+public class StageBonusTests
+{
+    static GameObject Drop(GameObject prefab, float x, float y)
+    {
+        return UnityEngine.Object.Instantiate(prefab, new Vector3(x, y, 0), Quaternion.identity);
+    }
+
+    [Fact]
+    public void TilesDropBonusesAndBlastsClear()
+    {
+        Play.Stage(2);
+        Physics2D.IgnoreLayerCollision(Scenes.BubblesLayer, Scenes.PlayerLayer, true);
+        Assert.True(Play.Shoot(GameObject.FindGameObjectWithTag("BreakableBrick")));
+        GameObject bonus = GameObject.FindGameObjectWithTag("TimeBonus");
+        Assert.Equal(4f, bonus.transform.position.x, 1);
+
+        Play.Stage(4);
+        Play.Player.position = new Vector3(-8, -4.08f, 0);
+        Transform blast = GameObject.FindGameObjectWithTag("BlastBubble").transform;
+        Assert.True(Play.Until(() => blast.position.y > 1.5f && blast.GetComponent<Rigidbody2D>().velocity.y > 0, 5));
+        Assert.True(Play.Shoot(blast.gameObject, 1));
+        Assert.NotNull(Play.Find("ShockWave(Clone)"));
+        Play.Do("wait 0.5");
+        Assert.Empty(Play.All<BubblesMovement>());
+        Play.Do("wait 0.8");
+        Assert.NotNull(Play.Find("GameCompletePanel"));
+        Assert.Null(Play.Find("ShockWave(Clone)"));
+
+        Play.Stage(4);
+        GameObject wave = GameObject.FindGameObjectWithTag("BlastBubble").GetComponent<Blast>().Wave;
+        Drop(wave, 0, -4.08f);
+        Play.Do("wait 0.6");
+        Assert.NotNull(Play.Find("GameOverPanel"));
+
+        Play.Stage(6);
+        Play.Do("wait 0.5");
+        SetBubblesHeight tile = Play.One<SetBubblesHeight>();
+        Physics2D.IgnoreLayerCollision(Scenes.BubblesLayer, Scenes.PlayerLayer, true);
+        Assert.True(Play.Shoot(tile.gameObject));
+        Assert.All(tile.bubbles, b => Assert.Equal(2f, b.GetComponent<BubblesMovement>().JumpHeight));
+    }
+
+    [Fact]
+    public void TimeBonusFreezesBubblesAndTheCountdown()
+    {
+        Play.Stage(2);
+        GameObject prefab = Play.One<DropAnyBonusFromBreakableTile>().BonusToDrop;
+        Play.Do("wait 1");
+        string levelTime = Play.Text("LevelTimer");
+        Drop(prefab, Play.Player.position.x, -3.5f);
+        Play.Do("wait 0.3");
+        Assert.Equal("10", Play.Text("TimeBonus"));
+        Transform bubble = GameObject.FindGameObjectWithTag("BigBubble").transform;
+        Vector3 frozen = bubble.position;
+        Play.Do("wait 4");
+        Assert.Equal(frozen, bubble.position);
+        Assert.Equal(levelTime, Play.Text("LevelTimer"));
+        Assert.Equal("6", Play.Text("TimeBonus"));
+        Play.Player.position = frozen;
+        Play.Do("wait 0.1");
+        Assert.NotNull(Play.Find("PlayPanel"));
+        Play.Player.position = new Vector3(-8, -4.08f, 0);
+
+        Drop(prefab, -8, -3.5f);
+        Play.Do("wait 1");
+        Assert.Equal("10", Play.Text("TimeBonus"));
+        Play.Do("wait 10");
+        Assert.False(Play.One<StageUI>().TimeBonus.enabled);
+        Assert.NotEqual(frozen, bubble.position);
+        Assert.NotEqual(levelTime, Play.Text("LevelTimer"));
+    }
+
+    [Fact]
+    public void BombSplitsEveryBubbleDownToTheSmallest()
+    {
+        Play.Stage(3);
+        Physics2D.IgnoreLayerCollision(Scenes.BubblesLayer, Scenes.PlayerLayer, true);
+        GameObject prefab = Play.One<DropAnyBonusFromBreakableTile>().BonusToDrop;
+        Play.Player.position = new Vector3(-8, -4.08f, 0);
+        GameObject bomb = Drop(prefab, -8, -2.5f);
+        Play.Do("press Fire", "wait 0.1");
+        Assert.Equal(4, GameObject.FindGameObjectsWithTag("SmallBubble").Length);
+        Play.Do("wait 0.2");
+        Assert.Equal(8, GameObject.FindGameObjectsWithTag("SmallMediumBubble").Length);
+        Play.Do("wait 0.2");
+        Assert.Equal(16, GameObject.FindGameObjectsWithTag("SmallestBubble").Length);
+        Assert.Equal(16, Play.All<BubblesMovement>().Length);
+        Play.Do("wait 0.2");
+        Assert.True(bomb == null);
+    }
+
+    [Fact]
+    public void UntouchedBonusGoesAfterFiveSeconds()
+    {
+        Play.Stage(2);
+        GameObject bonus = Drop(Play.One<DropAnyBonusFromBreakableTile>().BonusToDrop, 7, 3);
+        Play.Do("wait 4.9");
+        Assert.True(bonus != null);
+        Play.Do("wait 0.2");
+        Assert.True(bonus == null);
+    }
+
+    [Fact]
+    public void StagesReleaseTheirBubblesAndDecorTurns()
+    {
+        Play.Stage(5);
+        Assert.Equal(4, GameObject.FindGameObjectsWithTag("SmallestBubble").Length);
+        Play.Do("wait 0.2");
+        Assert.Equal(8, GameObject.FindGameObjectsWithTag("SmallestBubble").Length);
+
+        Play.Stage(6);
+        Assert.Equal(2, GameObject.FindGameObjectsWithTag("SmallBubble").Length);
+        Play.Do("wait 0.2");
+        Assert.Equal(4, GameObject.FindGameObjectsWithTag("SmallBubble").Length);
+        Transform rotator = Play.Find("Rotator").transform;
+        Vector3 up = rotator.up;
+        Play.Do("wait 1");
+        float turned = (float)(Math.Atan2(-rotator.up.x, rotator.up.y) - Math.Atan2(-up.x, up.y)) * 180 / (float)Math.PI;
+        Assert.Equal(75f, turned, 0);
+    }
+}
