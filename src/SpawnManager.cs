@@ -54,9 +54,8 @@ public class SpawnManager : MonoBehaviour
         {
         float BubblesSpawnProbability= Random.value;
 
-        // Random.value never exceeds 1, so the "<= 90" branch catches everything above 0.7 and
-        // index 4 is never spawned. The chances are 10% index 0, 35% index 1, 25% index 2 and 30%
-        // index 3.
+        // Random.value falls in [0,1], so the chances are 10% index 0, 35% index 1, 25% index 2,
+        // 20% index 3 and 10% index 4.
         if (BubblesSpawnProbability <= 0.1)
         {
             Instantiate(BubblesToSpawn[0], new Vector2(Random.Range(-7.75f,7.75f),4.3f), Quaternion.Euler (0,0,0));
@@ -72,7 +71,7 @@ public class SpawnManager : MonoBehaviour
             Instantiate(BubblesToSpawn[2], new Vector2(Random.Range(-7.75f,7.75f),4.3f), Quaternion.Euler (0,0,0));
         }
 
-        else  if (BubblesSpawnProbability <= 90)
+        else  if (BubblesSpawnProbability <= 0.9)
         {
             Instantiate(BubblesToSpawn[3], new Vector2(Random.Range(-7.75f,7.75f),4.3f), Quaternion.Euler (0,0,0));
         }

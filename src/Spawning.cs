@@ -78,7 +78,7 @@ IEnumerator BubbleSpawn()
 
     /// <summary>
     /// This coroutine is not started in Start. The check against 1f always passes, so the only
-    /// thing that stops a spawn is an existing TimerBonus-tagged object.
+    /// thing that stops a spawn is an existing TimeBonus-tagged object.
     /// </summary>
     public IEnumerator BonusSpawn()
     {
@@ -87,7 +87,7 @@ IEnumerator BubbleSpawn()
             yield return new WaitForSeconds (Random.Range(5.0f, 15.0f));
             BonusesSpawnProbability= Random.value;
 
-            if (BonusesSpawnProbability <= 1f && GameObject.FindGameObjectWithTag("TimerBonus")==null)
+            if (BonusesSpawnProbability <= 1f && GameObject.FindGameObjectWithTag("TimeBonus")==null)
             {
                 GameObject TimerBonusSpawn = TimerBonusToSpawn;
                 Vector3 transformPosition = new Vector2(Random.Range(-7.75f, 7.75f), 4.3f);
@@ -116,7 +116,7 @@ IEnumerator BubbleSpawn()
     }
 
     /// <summary>
-    /// Keeps at most one object tagged TimerBonus in the scene by skipping a spawn while one is
+    /// Keeps at most one object tagged TimeBonus in the scene by skipping a spawn while one is
     /// still present.
     /// </summary>
     public IEnumerator TimerSpawn()
@@ -125,7 +125,7 @@ IEnumerator BubbleSpawn()
         {
             yield return new WaitForSeconds (Random.Range(10.0f, 20.0f));
 
-            if (GameObject.FindGameObjectWithTag("TimerBonus")==null)
+            if (GameObject.FindGameObjectWithTag("TimeBonus")==null)
             {
                 GameObject TimerBonusSpawn = TimerBonusToSpawn;
                 Vector3 transformPosition = new Vector2(Random.Range(-7.75f, 7.75f), 4.3f);
