@@ -109,4 +109,97 @@ public class FrenzyTests
         Assert.NotNull(Play.Find("GameOverPanel"));
         Assert.Equal(2, GameManger.Instance.GetFrenzyInfo());
     }
+
+    static int Count(string tag)
+    {
+        return GameObject.FindGameObjectsWithTag(tag).Length;
+    }
+
+    [Fact]
+    public void SpawningReleasesBubblesAndBonuses()
+    {
+        Frenzy();
+        SpawnManager manager = Play.One<SpawnManager>();
+        Quiet(manager);
+        Physics2D.IgnoreLayerCollision(Scenes.BubblesLayer, Scenes.PlayerLayer, true);
+        Physics2D.IgnoreLayerCollision(Scenes.BonusLayer, Scenes.PlayerLayer, true);
+        Spawning spawning = new GameObject("Spawning").AddComponent<Spawning>();
+        spawning.BubblesToSpawn = manager.BubblesToSpawn;
+        spawning.TimerBonusToSpawn = manager.TimeBubble;
+        spawning.LifeBonus = manager.Bonus;
+        Play.Do("wait 1.9");
+        Assert.Empty(Play.All<BubblesMovement>());
+        Play.Do("wait 0.2");
+        Assert.Single(Play.All<BubblesMovement>());
+        Play.Do("wait 1");
+        spawning.StopBubbleSpawn();
+        Play.Do("wait 1.9");
+        Assert.Single(Play.All<BubblesMovement>());
+        Play.Do("wait 0.2");
+        Assert.Equal(2, Play.All<BubblesMovement>().Length);
+        Play.Do("wait 3.9");
+        Assert.Equal(3, Play.All<BubblesMovement>().Length);
+
+        int most = 0, lives = 0;
+        for (float t = 0; t < 60; t += 0.5f)
+        {
+            most = Math.Max(most, Count("TimeBonus"));
+            lives = Math.Max(lives, Count("LifeBonus"));
+            Play.Do("wait 0.5");
+        }
+        Assert.Equal(1, most);
+        Assert.True(lives > 0);
+
+        Frenzy();
+        manager = Play.One<SpawnManager>();
+        Quiet(manager);
+        Physics2D.IgnoreLayerCollision(Scenes.BubblesLayer, Scenes.PlayerLayer, true);
+        manager.StartCoroutine(manager.SpawnBlastAndBomb());
+        Assert.False(Play.Until(() => Count("BlastBubble") + Count("BombBonus") > 0, 59.9f));
+        Assert.True(Play.Until(() => Count("BlastBubble") + Count("BombBonus") > 0, 10));
+    }
+
+    [Fact]
+    public void SpawnManagerRules()
+    {
+        Frenzy();
+        SpawnManager manager = Play.One<SpawnManager>();
+        Quiet(manager);
+        Physics2D.IgnoreLayerCollision(Scenes.BubblesLayer, Scenes.PlayerLayer, true);
+        UnityEngine.Random.InitState(2);
+        manager.StartCoroutine("SpawnBubbles");
+        Assert.True(Play.Until(() => Count("SmallestBubble") > 0, 60));
+
+        Quiet(manager);
+        for (int i = 0; i < 21; i++)
+            Drop(manager.BubblesToSpawn[4], -7 + i * 0.7f, 2);
+        manager.StartCoroutine("SpawnBubbles");
+        Play.Do("wait 7.9");
+        Assert.Equal(22, Play.All<BubblesMovement>().Length);
+        Play.Do("wait 4.2");
+        Assert.Equal(23, Play.All<BubblesMovement>().Length);
+
+        Quiet(manager);
+        GameObject bonus = Drop(manager.TimeBubble, -7, 3);
+        bonus.GetComponent<DestroyBonusesIfNotPick>().enabled = false;
+        Physics2D.IgnoreLayerCollision(Scenes.BonusLayer, Scenes.PlayerLayer, true);
+        manager.StartCoroutine("SpawnTimeBonus");
+        for (int i = 0; i < 45; i++)
+        {
+            Play.Do("wait 1");
+            Assert.Equal(1, Count("TimeBonus"));
+        }
+
+        Physics2D.IgnoreLayerCollision(Scenes.BonusLayer, Scenes.PlayerLayer, false);
+        manager.StartCoroutine("SpawnBubbles");
+        bonus.transform.position = Play.Player.position;
+        Play.Do("wait 0.1");
+        Assert.Equal("10", Play.One<FrenzyUI>().TimerText.text);
+        int bubbles = Play.All<BubblesMovement>().Length;
+        Play.Do("wait 9.5");
+        Assert.Equal(bubbles, Play.All<BubblesMovement>().Length);
+        Play.Do("wait 0.6");
+        Assert.False(Play.One<FrenzyUI>().TimerText.enabled);
+        Assert.Equal(bubbles + 1, Play.All<BubblesMovement>().Length);
+    }
 }

@@ -156,8 +156,11 @@ namespace UnityEngine
                     entered.Add((a, b, n));
                 }
             touching = now;
+            // A contact whose collider an earlier message turned off or destroyed is not reported.
             foreach (var (a, b, n) in entered)
             {
+                if (!a.enabled || !b.enabled || a.gameObject.destroyed || b.gameObject.destroyed)
+                    continue;
                 Notify(a, b, n);
                 Notify(b, a, -n);
             }
@@ -172,8 +175,6 @@ namespace UnityEngine
 
         static void Notify(Collider2D receiver, Collider2D other, Vector2 normal)
         {
-            if (receiver.destroyed || other.destroyed)
-                return;
             var collision = new Collision2D { gameObject = other.gameObject, collider = other, contacts = new[] { new ContactPoint2D { normal = normal } } };
             foreach (Component c in receiver.gameObject.components.ToArray())
                 if (c is MonoBehaviour m && m.awakened)
