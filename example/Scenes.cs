@@ -468,15 +468,23 @@ public static class Scenes
         return h;
     }
 
-    static void Stage()
+    /// <summary>
+    /// What both game scenes open with: the settings, camera, arena and the UI script's holder.
+    /// </summary>
+    static T GameScene<T>(string uiTag) where T : MonoBehaviour
     {
         ProjectSettings();
         MainCamera();
         Arena();
-        GameObject holder = Obj("StageUI");
-        holder.tag = "StageUI";
+        GameObject holder = Obj(uiTag);
+        holder.tag = uiTag;
         holder.AddComponent<AudioSource>();
-        StageUI ui = holder.AddComponent<StageUI>();
+        return holder.AddComponent<T>();
+    }
+
+    static void Stage()
+    {
+        StageUI ui = GameScene<StageUI>("StageUI");
         Prefabs p = MakePrefabs();
         ArrowFire fire = PlayerWithArrows(p);
         Hud h = MakeHud(fire, ui.OnPausePressed, ui.OnResume, ui.LoadLevel, ui.CloseByTypeMyName, ui.RateUs, ui.MoreGames, "Stage");
@@ -493,13 +501,7 @@ public static class Scenes
 
     static void Frenzy()
     {
-        ProjectSettings();
-        MainCamera();
-        Arena();
-        GameObject holder = Obj("FrenzyUI");
-        holder.tag = "FrenzyUI";
-        holder.AddComponent<AudioSource>();
-        FrenzyUI ui = holder.AddComponent<FrenzyUI>();
+        FrenzyUI ui = GameScene<FrenzyUI>("FrenzyUI");
         Prefabs p = MakePrefabs();
         ArrowFire fire = PlayerWithArrows(p);
         Hud h = MakeHud(fire, ui.OnPausePressed, ui.OnResume, ui.LoadLevel, ui.CloseByTypeMyName, ui.RateUs, ui.MoreGames, "Frenzy");

@@ -88,11 +88,6 @@ namespace UnityEngine
             }
         }
 
-        public static bool HasKey(string key)
-        {
-            return values.ContainsKey(key);
-        }
-
         public static int GetInt(string key)
         {
             return GetInt(key, 0);
