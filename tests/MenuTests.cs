@@ -69,7 +69,7 @@ public class MenuTests
         Play.Do("tap", "press Stages");
         Assert.Null(Play.Find("MainPanel"));
         Assert.True(Play.Find("Stage1").GetComponent<Button>().enabled);
-        Assert.Null(Play.Find("Stage1").transform.Find("LockImage").gameObject.activeSelf ? "locked" : null);
+        Assert.False(Play.Find("Stage1").transform.Find("LockImage").gameObject.activeSelf);
         Assert.False(Play.Find("Stage2").GetComponent<Button>().enabled);
         Assert.True(Play.Find("Stage25").transform.Find("LockImage").gameObject.activeSelf);
         Assert.Equal("Best 0/25", Play.Text("StagesBest"));
