@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;
@@ -104,6 +105,8 @@ public static class Program
         Button button = g.GetComponent<Button>();
         if (button != null && !button.enabled)
             line += " (disabled)";
+        if (renderer != null)
+            line += string.Format(CultureInfo.InvariantCulture, " ({0:F2}, {1:F2})", g.transform.position.x, g.transform.position.y);
         Console.WriteLine(line);
         for (int i = 0; i < g.transform.childCount; i++)
             Show(g.transform.GetChild(i).gameObject, indent + "  ");

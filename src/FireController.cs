@@ -145,6 +145,8 @@ public class FireController : MonoBehaviour
         else if (collision.gameObject.CompareTag("BlastBubble"))
         {
             Destroy(collision.gameObject);
+            if (!scene.Equals("Frenzy"))
+                _stageUI.BubblesLeft();
             Instantiate(particle, transform.position, particle.transform.rotation);
         }
         // Runs for every collision, including untagged objects, so a shot never survives its first

@@ -319,6 +319,16 @@ public class StageBonusTests
         Assert.Null(Play.Find("ShockWave(Clone)"));
 
         Play.Stage(4);
+        foreach (GameObject small in GameObject.FindGameObjectsWithTag("SmallBubble"))
+            UnityEngine.Object.Destroy(small);
+        Play.Player.position = new Vector3(-8, -4.08f, 0);
+        blast = GameObject.FindGameObjectWithTag("BlastBubble").transform;
+        Assert.True(Play.Until(() => blast.position.y > 1.5f && blast.GetComponent<Rigidbody2D>().velocity.y > 0, 5));
+        Assert.True(Play.Shoot(blast.gameObject, 1));
+        Play.Do("wait 1");
+        Assert.NotNull(Play.Find("GameCompletePanel"));
+
+        Play.Stage(4);
         GameObject wave = GameObject.FindGameObjectWithTag("BlastBubble").GetComponent<Blast>().Wave;
         Drop(wave, 0, -4.08f);
         Play.Do("wait 0.6");
