@@ -34,7 +34,7 @@ public static class Program
         switch (words[0])
         {
             case "wait":
-                Engine.Run(float.Parse(argument, System.Globalization.CultureInfo.InvariantCulture));
+                Engine.Run(float.Parse(argument, CultureInfo.InvariantCulture));
                 break;
             case "tap":
                 Engine.Tap();
