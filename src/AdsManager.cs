@@ -310,6 +310,9 @@ public class AdsManager : MonoBehaviour
 
     public void InitInterstitial()
     {
+        // The interstitial being replaced is released first.
+        if (AdmobInterstitial != null)
+            AdmobInterstitial.Destroy();
         AdmobInterstitial = new InterstitialAd(InterstitialAdId);
         AdRequest Admobrequest = new AdRequest.Builder().Build();
         AdmobInterstitial.LoadAd(Admobrequest);

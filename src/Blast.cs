@@ -6,11 +6,12 @@ public class Blast : MonoBehaviour {
 
 
     /// <summary>
-    /// Spawns the wave when this component is disabled.
+    /// Spawns the wave when this component is disabled, including when the bubble is destroyed, but
+    /// not when the scene is left.
     /// </summary>
     void OnDisable()
     {
-        if (!enabled)
+        if (gameObject.scene.isLoaded)
         {
             Instantiate(Wave, transform.position, transform.rotation);
         }

@@ -28,6 +28,8 @@ public class Bomb : MonoBehaviour
             Physics2D.IgnoreCollision(GetComponent<Collider2D>(), collision.collider);
             // Stops the 5-second expiry so the bomb is not destroyed mid-split.
             gameObject.GetComponent<DestroyBonusesIfNotPick>().StopCoroutine("Life");
+            // A later hit by something else restarts the split instead of running a second one.
+            StopCoroutine("Split");
             StartCoroutine("Split");
         }
 

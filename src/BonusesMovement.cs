@@ -43,7 +43,7 @@ public class BonusesMovement : MonoBehaviour {
         {
             if (Mathf.Abs(Vel_in.y) < 1.0f)
             {
-                GetComponent<Rigidbody2D>().velocity = new Vector2(GetComponent<Rigidbody2D>().velocity.x, 1.0f);
+                GetComponent<Rigidbody2D>().velocity = new Vector2(GetComponent<Rigidbody2D>().velocity.x, -1.0f);
             }
             else
             {

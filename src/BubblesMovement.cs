@@ -69,7 +69,7 @@ public class BubblesMovement : MonoBehaviour {
             {
                 if (Mathf.Abs(Vel_in.y) < 1.0f)
                 {
-                    GetComponent<Rigidbody2D>().velocity = new Vector2(GetComponent<Rigidbody2D>().velocity.x, 1.0f);
+                    GetComponent<Rigidbody2D>().velocity = new Vector2(GetComponent<Rigidbody2D>().velocity.x, -1.0f);
                 }
                 else
                 {

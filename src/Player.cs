@@ -45,7 +45,7 @@ public class Player : MonoBehaviour
     public void LeftUp()
     {
         Left = false;
-        anim.SetBool("IsRunning", false);
+        anim.SetBool("IsRunning", Right);
     }
     public void RightDown()
     {
@@ -59,7 +59,7 @@ public class Player : MonoBehaviour
     public void RightUp()
     {
         Right = false;
-        anim.SetBool("IsRunning", false);
+        anim.SetBool("IsRunning", Left);
     }
     // Update is called once per frame
     void Update()

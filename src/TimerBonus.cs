@@ -57,6 +57,14 @@ public class TimerBonus : MonoBehaviour
         }
     }
 
+    // Leaving the scene stops a running freeze with this object, so the shared flag is cleared here
+    // and the next scene's bonuses freeze again. Both game scenes turn the layer collision back on.
+    private void OnDestroy()
+    {
+        if (!gameObject.scene.isLoaded)
+            IsTimerOn=false;
+    }
+
     private IEnumerator StartTimer()
     {
         IsTimerOn=true;

@@ -340,6 +340,14 @@ public class StageBonusTests
         Physics2D.IgnoreLayerCollision(Scenes.BubblesLayer, Scenes.PlayerLayer, true);
         Assert.True(Play.Shoot(tile.gameObject));
         Assert.All(tile.bubbles, b => Assert.Equal(2f, b.GetComponent<BubblesMovement>().JumpHeight));
+
+        Play.Stage(6);
+        Play.Do("wait 0.5");
+        tile = Play.One<SetBubblesHeight>();
+        Physics2D.IgnoreLayerCollision(Scenes.BubblesLayer, Scenes.PlayerLayer, true);
+        UnityEngine.Object.Destroy(tile.bubbles[0]);
+        Assert.True(Play.Shoot(tile.gameObject));
+        Assert.Equal(2f, tile.bubbles[1].GetComponent<BubblesMovement>().JumpHeight);
     }
 
     [Fact]
@@ -370,6 +378,13 @@ public class StageBonusTests
         Assert.False(Play.One<StageUI>().TimeBonus.enabled);
         Assert.NotEqual(frozen, bubble.position);
         Assert.NotEqual(levelTime, Play.Text("LevelTimer"));
+
+        Drop(prefab, -8, -3.5f);
+        Play.Do("wait 0.3", "press Pause", "press Restart", "wait 0.1");
+        Assert.Null(GameObject.FindGameObjectWithTag("TimeBonus"));
+        Drop(prefab, Play.Player.position.x, -3.5f);
+        Play.Do("wait 0.3");
+        Assert.True(Play.One<StageUI>().TimeBonus.enabled);
     }
 
     [Fact]

@@ -21,6 +21,11 @@ namespace UnityEngine
             transform = Engine.Attach<Transform>(this);
         }
 
+        public SceneManagement.Scene scene
+        {
+            get { return SceneManagement.SceneManager.GetActiveScene(); }
+        }
+
         public bool activeSelf
         {
             get { return active; }
@@ -52,6 +57,8 @@ namespace UnityEngine
 
         public T GetComponent<T>()
         {
+            if (destroyed)
+                throw new NullReferenceException("The object of type 'GameObject' has been destroyed but you are still trying to access it.");
             foreach (Component c in components)
                 if (c is T t)
                     return t;

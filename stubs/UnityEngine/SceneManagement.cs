@@ -9,6 +9,12 @@ namespace UnityEngine.SceneManagement
     {
         public string name;
 
+        /// <summary>False while the scene's objects are being destroyed by the next load.</summary>
+        public bool isLoaded
+        {
+            get { return !Engine.unloading; }
+        }
+
         public GameObject[] GetRootGameObjects()
         {
             return Engine.objects.FindAll(g => g.transform.parent == null && !g.persistent).ToArray();
